@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class MainCharController : MonoBehaviour
+{
+    public bool isHiding;
+}
