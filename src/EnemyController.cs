@@ -87,7 +87,7 @@ public class EnemyController : MonoBehaviour
         }
         else
         {
-            isChasing = false;
+            isChasing = playerSighted;
 
             // While inside sonar, the enemy stays visible even out of view range.
             if (!isInsideSonar)

@@ -78,9 +78,9 @@ public class LevelTests
         player.isHiding = false;
         enemy.PlayerDiscovered();
         Assert.True(enemy.isChasing && enemy.sparksParticleFX.activeSelf);
-        Engine.RunFrame();
         player.isHiding = true;
         enemy.PlayerDiscovered();
+        MovePlayer(15);
         Assert.True(enemy.isChasing);
 
         enemy.PlayerLost();
