@@ -82,9 +82,9 @@ public class WaitForSecondsRealtime
 {
     long until;
 
-    public WaitForSecondsRealtime(float seconds) => until = System.Environment.TickCount64 + (long)(seconds * 1000);
+    public WaitForSecondsRealtime(float seconds) => until = System.Diagnostics.Stopwatch.GetTimestamp() + (long)(seconds * System.Diagnostics.Stopwatch.Frequency);
 
-    public bool keepWaiting => System.Environment.TickCount64 < until;
+    public bool keepWaiting => System.Diagnostics.Stopwatch.GetTimestamp() < until;
 }
 
 public static class Debug
